@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using GearManagerforMHW.Deserialization;
 using GearManagerforMHW.Model;
 using GearManagerforMHW.Net;
 using GearManagerforMHW.Net.Models;

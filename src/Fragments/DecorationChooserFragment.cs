@@ -93,7 +93,7 @@ namespace GearManagerforMHW.Fragments
             // return.
             var fragment = new SkillChooserFragment(SetFilter, Slots.Decoration);
             (Context as AppCompatActivity).SupportFragmentManager.BeginTransaction()
-                .Replace(Resource.Id.frameLayout, fragment, "SkillChooserFragment").AddToBackStack("SkillChooserFragment")
+                .Replace(Resource.Id.buildcontent, fragment, "SkillChooserFragment").AddToBackStack("SkillChooserFragment")
                 .CommitAllowingStateLoss();
         }
 

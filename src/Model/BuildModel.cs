@@ -1,5 +1,4 @@
 using System;
-using Android.Content.Res;
 using GearManagerforMHW.Net;
 using Newtonsoft.Json;
 

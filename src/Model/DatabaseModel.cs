@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Android.Media;
-using Java.Security;
 using Newtonsoft.Json;
 
 namespace GearManagerforMHW.Model

@@ -3,7 +3,6 @@ using Android.Widget;
 using Android.Util;
 using Android.Views;
 using GearManagerforMHW.Model;
-using Xamarin.Android.Net;
 using GearManagerforMHW.Net;
 
 

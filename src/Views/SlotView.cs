@@ -11,7 +11,6 @@ using Android.Support.V7.App;
 using GearManagerforMHW.Fragments;
 using GearManagerforMHW.Net.Models;
 using Android.Support.V4.App;
-using Android.Graphics.Drawables;
 using Android.Graphics;
 using System.Linq;
 
