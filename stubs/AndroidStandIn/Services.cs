@@ -41,6 +41,6 @@ namespace Firebase.Analytics
     {
         public static FirebaseAnalytics GetInstance(Context context) => new FirebaseAnalytics();
 
-        public void LogEvent(string name, Bundle parameters) => Console.Error.WriteLine($"analytics: {name} {parameters}");
+        public void LogEvent(string name, Bundle parameters) => Console.Error.WriteLine($"analytics: {name} {parameters}".TrimEnd());
     }
 }
