@@ -19,12 +19,9 @@ namespace Android.Content
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
             var path = Path.Combine(DataFolder, name + ".json");
-            lock (opened)
-            {
-                if (!opened.TryGetValue(path, out var preferences))
-                    opened[path] = preferences = new SharedPreferences(path);
-                return preferences;
-            }
+            if (!opened.TryGetValue(path, out var preferences))
+                opened[path] = preferences = new SharedPreferences(path);
+            return preferences;
         }
 
         public object GetSystemService(string name) => name == InputMethodService ? new InputMethodManager() : null;
@@ -85,12 +82,9 @@ namespace Android.Content
 
             public bool Commit()
             {
-                lock (preferences.values)
-                {
-                    foreach (var change in changes)
-                        preferences.values[change.Key] = change.Value;
-                    File.WriteAllText(preferences.path, JsonSerializer.Serialize(preferences.values));
-                }
+                foreach (var change in changes)
+                    preferences.values[change.Key] = change.Value;
+                File.WriteAllText(preferences.path, JsonSerializer.Serialize(preferences.values));
                 return true;
             }
         }

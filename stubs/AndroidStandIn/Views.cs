@@ -11,7 +11,7 @@ using AndroidStandIn;
 
 namespace Android.Views
 {
-    public enum ViewStates { Visible, Invisible, Gone }
+    public enum ViewStates { Visible, Gone }
 
     public class View
     {

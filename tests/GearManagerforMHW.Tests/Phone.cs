@@ -47,8 +47,6 @@ namespace GearManagerforMHW.Tests
                 RedirectStandardError = true
             };
             process = Process.Start(start);
-            process.OutputDataReceived += (s, e) => { };
-            process.ErrorDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
             ConfigService.BaseAddress = $"http://127.0.0.1:{port}/";
