@@ -385,11 +385,11 @@ namespace GearManagerforMHW.Net
             var serialized8 = JsonConvert.SerializeObject(db.HasSetBonuses);
             editor.PutString("HAS_SET_BONUS", serialized8);
 
-            // DatabaseVersion commits through its own editor before this editor commits, so the
-            // version is stored before the catalogue is; if the process stops between the two
-            // commits, the new version sits beside old or missing catalogue data.
-            DatabaseVersion = version;
+            // The catalogue commits first and the version after it, through DatabaseVersion's own
+            // editor; if the process stops between the two commits, the old version stays and the
+            // next start downloads the database again.
             editor.Commit();
+            DatabaseVersion = version;
         }
 
          internal void LoadDatabase()

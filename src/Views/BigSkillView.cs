@@ -57,6 +57,8 @@ namespace GearManagerforMHW.Views
 				var manager = new StorageManager();
 				icon.SetBackgroundColor(manager.GetColorFromGroupId(model.SkillGroupId.Value));
 			}
+			else
+				icon.SetBackgroundColor(Android.Graphics.Color.Transparent);
 		}
 	}
 }

@@ -46,12 +46,15 @@ namespace GearManagerforMHW.Views
 			// A bare SkillModel is always labelled as level 1.
 			this.name.Text = model.Name + " 1";
 
-			// Skills without a group keep the swatch's layout colour.
+			// Skills without a group get the swatch's layout colour (none) back, as a recycled row
+			// may hold an earlier skill's colour.
 			if(model.SkillGroupId.HasValue)
 			{
 				var manager = new StorageManager();
 				icon.SetBackgroundColor(manager.GetColorFromGroupId(model.SkillGroupId.Value));
 			}
+			else
+				icon.SetBackgroundColor(Android.Graphics.Color.Transparent);
 		}
 
 		public void Bind(ArmorSkillJoined model)
