@@ -74,9 +74,9 @@ namespace GearManagerforMHW.Adapter
 				this.bv = view;
 			}
 
-			public void Bind(ArmorModel build)
+			public void Bind(ArmorModel armor)
 			{
-				bv.Bind(build);
+				bv.Bind(armor);
 			}
 		}
 	}

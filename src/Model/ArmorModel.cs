@@ -10,7 +10,7 @@ namespace GearManagerforMHW.Model
     {
         [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
-        [JsonProperty("armor_slot_id")] public int AmorSlotId { get; set; }
+        [JsonProperty("armor_slot_id")] public int ArmorSlotId { get; set; }
         [JsonIgnore] public List<ArmorSkillJoined> ArmorSkillJoined { get; set; }
         [JsonIgnore] public List<ArmorItemGem> ArmorItemGems { get; set; }
         /// <summary>
@@ -24,7 +24,7 @@ namespace GearManagerforMHW.Model
             get
             {
                 // Database ids are not in enum order: 2 is arms and 3 is chest.
-                switch (AmorSlotId)
+                switch (ArmorSlotId)
                 {
                     case 1:
                         return Slots.Helm;

@@ -135,18 +135,18 @@ namespace GearManagerforMHW.Net
 
         }
 
-        public SetBonusModel GetBonus(int v)
+        public SetBonusModel GetBonus(int id)
         {
-            return DatabaseModel.SetBonuses.FirstOrDefault(x => x.Id == v);
+            return DatabaseModel.SetBonuses.FirstOrDefault(x => x.Id == id);
         }
 
-        public int GetBonus(ArmorIds helm)
+        public int GetBonus(ArmorIds armor)
         {
             // -1 means no armor or no set bonus relation. Pass it to GetBonus(int) only if no set
             // bonus has that id.
-            if (helm == null) return -1;
+            if (armor == null) return -1;
 
-                var relation = DatabaseModel.HasSetBonuses.FirstOrDefault(x => x.ArmorItemId == helm.Id);
+                var relation = DatabaseModel.HasSetBonuses.FirstOrDefault(x => x.ArmorItemId == armor.Id);
 
             if (relation == null) return -1;
 
@@ -336,9 +336,9 @@ namespace GearManagerforMHW.Net
         {
             // Unlike the other lookups, armorGroupedBySlot is used without a null check, so
             // LoadDatabase must run before this method is called.
-            var armorSIU = armorGroupedBySlot.SingleOrDefault(x => x.Key == slot);
-            if (armorSIU == null) return new List<ArmorModel>();
-            var armorList = armorSIU.ToList();
+            var armorsOfSlot = armorGroupedBySlot.SingleOrDefault(x => x.Key == slot);
+            if (armorsOfSlot == null) return new List<ArmorModel>();
+            var armorList = armorsOfSlot.ToList();
 
             foreach (var armor in armorList)
             {
