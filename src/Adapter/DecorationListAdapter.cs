@@ -64,11 +64,11 @@ namespace GearManagerforMHW.Adapter
 
         void View_Click(object sender, EventArgs e)
         {
-            var item = (sender as DecorationItemListView);
+            var item = sender as DecorationItemListView;
             // Reads the model last bound to the view, so the event reports the item currently
             // shown.
             var deco = item.Model;
-            DecoClick?.Invoke(sender as DecorationItemListView, deco);
+            DecoClick?.Invoke(item, deco);
         }
 
         public class DecorationItemListViewHolder : RecyclerView.ViewHolder

@@ -119,10 +119,9 @@ namespace GearManagerforMHW.Fragments
             {
                 MainActivity.firebaseAnalytics.LogEvent("CLOSE_KEYBOARD_FAILURE", null);
             }
-            var selectedItemEvent = "SELECTED_DECORATION";
             var selectedItemParams = new Bundle();
             selectedItemParams.PutString("item_name", e.DecorationName);
-            MainActivity.firebaseAnalytics.LogEvent(selectedItemEvent, selectedItemParams);
+            MainActivity.firebaseAnalytics.LogEvent("SELECTED_DECORATION", selectedItemParams);
 
             // The adapter item is changed in place: it is stamped with the slot index before being
             // passed on.

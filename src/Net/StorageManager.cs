@@ -361,29 +361,14 @@ namespace GearManagerforMHW.Net
         {
             var editor = SharedPreferences.Edit();
 
-            var serialized = JsonConvert.SerializeObject(db.Armors);
-            editor.PutString("ARMORS", serialized);
-
-            var serialized2 = JsonConvert.SerializeObject(db.Skills);
-            editor.PutString("SKILLS", serialized2);
-
-            var serialized3 = JsonConvert.SerializeObject(db.ArmorSkills);
-            editor.PutString("ARMOR_SKILLS", serialized3);
-
-            var serialized4 = JsonConvert.SerializeObject(db.SkillGroups);
-            editor.PutString("SKILL_GROUPS", serialized4);
-
-            var serialized5 = JsonConvert.SerializeObject(db.ArmorItemGems);
-            editor.PutString("ARMOR_ITEM_GEMS", serialized5);
-
-            var serialized6 = JsonConvert.SerializeObject(db.Decorations);
-            editor.PutString("DECORATIONS", serialized6);
-
-            var serialized7 = JsonConvert.SerializeObject(db.SetBonuses);
-            editor.PutString("SET_BONUS", serialized7);
-
-            var serialized8 = JsonConvert.SerializeObject(db.HasSetBonuses);
-            editor.PutString("HAS_SET_BONUS", serialized8);
+            editor.PutString("ARMORS", JsonConvert.SerializeObject(db.Armors));
+            editor.PutString("SKILLS", JsonConvert.SerializeObject(db.Skills));
+            editor.PutString("ARMOR_SKILLS", JsonConvert.SerializeObject(db.ArmorSkills));
+            editor.PutString("SKILL_GROUPS", JsonConvert.SerializeObject(db.SkillGroups));
+            editor.PutString("ARMOR_ITEM_GEMS", JsonConvert.SerializeObject(db.ArmorItemGems));
+            editor.PutString("DECORATIONS", JsonConvert.SerializeObject(db.Decorations));
+            editor.PutString("SET_BONUS", JsonConvert.SerializeObject(db.SetBonuses));
+            editor.PutString("HAS_SET_BONUS", JsonConvert.SerializeObject(db.HasSetBonuses));
 
             // The catalogue commits first and the version after it, through DatabaseVersion's own
             // editor; if the process stops between the two commits, the old version stays and the

@@ -45,7 +45,7 @@ namespace GearManagerforMHW.Views
 
 		void Setup()
 		{
-			var view = Inflate(this.Context, Resource.Layout.View_GemChooser, this);
+			Inflate(this.Context, Resource.Layout.View_GemChooser, this);
 			name = FindViewById<TextView>(Resource.Id.gem_name);
 			icon = FindViewById<ImageView>(Resource.Id.gem_image);
 			skill = FindViewById<SkillView>(Resource.Id.gem_skill);
