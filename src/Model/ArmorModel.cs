@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http.Headers;
 using GearManagerforMHW.Net;
 using Newtonsoft.Json;
 

@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Android.App.Application;
-using static Android.OS.Bundle;
 
 namespace GearManagerforMHW.Net
 {
